@@ -374,13 +374,11 @@ namespace hw_60
             // initial rightward direction.
             int HeadX = 10;
             int HeadY = 10;
-            Points = 0;
-            CountPartPython = CountPartPythonStart;
-            Seconds = 0;
             // When a game is already running, the timers are paused before asking, so the snake
             // doesn't move while the question box is open.
             if (flagGameStart)
             {
+                bool running = MoveTimer.Enabled;
                 MoveTimer.Stop();
                 TimeTimer.Stop();
                 if (MessageBox.Show("Вы действительно хотите начать новую игру?", "Вопрос", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
@@ -402,7 +400,16 @@ namespace hw_60
                         }
                     }
                 }
+                else
+                {
+                    // Cancel leaves the game as it was: the timers go on only if they were running.
+                    MoveTimer.Enabled = TimeTimer.Enabled = running;
+                    return;
+                }
             }
+            Points = 0;
+            CountPartPython = CountPartPythonStart;
+            Seconds = 0;
             for (int j = 0; j < Line; j++)
             {
                 for (int i = 0; i < Column; i++)
