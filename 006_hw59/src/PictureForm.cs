@@ -77,7 +77,7 @@ namespace hw_59
         {
             try
             {
-                DirectoryInfo di = new DirectoryInfo(node.FullPath);
+                DirectoryInfo di = new DirectoryInfo(NodePath(node));
                 DirectoryInfo[] SubDirArray = di.GetDirectories();
                 foreach (DirectoryInfo SubDir in SubDirArray)
                 {
@@ -89,15 +89,22 @@ namespace hw_59
             catch { }
         }
 
+        // The folder of a node: the node texts joined with Path.Combine, which adds a separator
+        // only where one is missing, e.g. "/" and "etc" give "/etc", "C:\" and "Windows" "C:\Windows".
+        static String NodePath(TreeNode node)
+        {
+            return node.Parent == null ? node.Text : Path.Combine(NodePath(node.Parent), node.Text);
+        }
+
         void FillByFiles(TreeNode node)
         {
             try
             {
-                DirectoryInfo di = new DirectoryInfo(node.FullPath);
-                FullPath = node.FullPath.ToString();
-                // Drive roots already end in a backslash, e.g. "C:\", while folder paths do not,
-                // so one is added only when missing before file names are appended.
-                if (FullPath[FullPath.Length - 1] != '\\') FullPath += "\\";
+                DirectoryInfo di = new DirectoryInfo(NodePath(node));
+                FullPath = NodePath(node);
+                // Drive roots already end in a separator, e.g. "C:\" or "/", while folder paths do
+                // not, so one is added only when missing before file names are appended.
+                if (FullPath[FullPath.Length - 1] != Path.DirectorySeparatorChar) FullPath += Path.DirectorySeparatorChar;
                 FileInfo[] FilesArray = di.GetFiles();
                 foreach (FileInfo fs in FilesArray)
                 {
