@@ -61,27 +61,35 @@ namespace Tests
         }
 
         // Runs action; each modal form it opens is handed, in turn, to the next answer, which
-        // closes it. Message boxes are answered with Answer.
+        // closes it. Message boxes are answered with Answer. A dialog that no answer expects, or an
+        // answer that fails, is closed and fails the test rather than leaving it waiting.
         public static void Modal(Action action, params Action<Form>[] answers)
         {
             var handled = new HashSet<Form>();
             int next = 0;
+            Exception failure = null;
             var timer = new Timer { Interval = 30 };
             timer.Tick += (sender, e) =>
             {
                 foreach (Form form in Application.OpenForms)
                     if (form.Modal && form.Visible && handled.Add(form))
                     {
-                        Assert.True(next < answers.Length, "unexpected dialog " + form.Text + ": " + Text(form));
+                        Action<Form> answer = next < answers.Length ? answers[next++]
+                            : dialog => throw new Exception("unexpected dialog " + dialog.Text + ": " + Text(dialog));
                         // Answered from the message loop, not inside the tick: a dialog that the
                         // answer opens in turn is then seen by this timer too.
-                        form.BeginInvoke(answers[next++], form);
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            try { answer(form); }
+                            catch (Exception error) { failure = failure ?? error; form.Close(); }
+                        }));
                         break;
                     }
             };
             timer.Start();
             try { action(); }
             finally { timer.Stop(); timer.Dispose(); }
+            if (failure != null) throw new Exception("a dialog's answer failed", failure);
             Assert.Equal(answers.Length, next);
         }
 
@@ -104,14 +112,21 @@ namespace Tests
             Application.DoEvents();
         }
 
+        // A field of the object's class or of a class it derives from.
+        static FieldInfo Field(object target, string name)
+        {
+            for (Type type = target.GetType(); ; type = type.BaseType)
+                if (type.GetField(name, Any) != null) return type.GetField(name, Any);
+        }
+
         public static T Get<T>(object target, string name)
         {
-            return (T)target.GetType().GetField(name, Any).GetValue(target);
+            return (T)Field(target, name).GetValue(target);
         }
 
         public static void Set(object target, string name, object value)
         {
-            target.GetType().GetField(name, Any).SetValue(target, value);
+            Field(target, name).SetValue(target, value);
         }
 
         public static object Call(object target, string name, params object[] args)
