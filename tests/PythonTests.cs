@@ -102,10 +102,25 @@ namespace Tests
             return shown.Single();
         }
 
-        [Fact]
-        public void WallBarrierOrOwnBodyEndTheGame()
+        [Theory]
+        [InlineData(Keys.Up)]
+        [InlineData(Keys.Down)]
+        [InlineData(Keys.Right)]
+        public void WallEndsTheGameBeforeTheHeadEntersIt(Keys key)
         {
-            Play(python => Assert.StartsWith("Вы проиграли! За игру вы набрали 0 очков", Crash(Start(python), Keys.Up, 20)));
+            Play(python =>
+            {
+                Assert.StartsWith("Вы проиграли! За игру вы набрали 0 очков", Crash(Start(python), key, 100));
+                int columns = python.ArrayStruct.GetLength(0), lines = python.ArrayStruct.GetLength(1);
+                for (int i = 0; i < columns; i++)
+                    for (int j = 0; j < lines; j++)
+                        if (i == 0 || j == 0 || i == columns - 1 || j == lines - 1) Assert.Equal(0, python.ArrayStruct[i, j].contents);
+            });
+        }
+
+        [Fact]
+        public void BarrierOrOwnBodyEndTheGame()
+        {
             Play(python =>
             {
                 Start(python);

@@ -702,13 +702,13 @@ namespace hw_60
                             HeadY = j - 1;
                         }
                         // Условия при которых питон продолжает существовать.
-                        if (HeadY >= Line)
+                        if (HeadY >= Line - 1)
                             flag = false;
                         else if (HeadY < 1)
                             flag = false;
-                        else if (EndTail >= Column)
+                        else if (EndTail >= Column - 1)
                             flag = false;
-                        else if (EndTail < 0)
+                        else if (EndTail < 1)
                             flag = false;
                         else if (ArrayStruct[EndTail, HeadY].contents == Empty | ArrayStruct[EndTail, HeadY].contents == Apple)
                             flag = true;

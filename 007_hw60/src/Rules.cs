@@ -42,7 +42,7 @@ namespace hw_60
             // 
             this.label1.Location = new System.Drawing.Point(12, 9);
             this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(336, 150);
+            this.label1.Size = new System.Drawing.Size(336, 175);
             this.label1.TabIndex = 0;
             this.label1.Text = "Игра → Новая игра начинает игру, Игра → Остановить игру ее приостанавливает.\n" +
                 "Питоном управляют клавиши со стрелками.\n" +
@@ -53,7 +53,7 @@ namespace hw_60
             // 
             // button_ok
             // 
-            this.button_ok.Location = new System.Drawing.Point(263, 166);
+            this.button_ok.Location = new System.Drawing.Point(263, 191);
             this.button_ok.Name = "button_ok";
             this.button_ok.Size = new System.Drawing.Size(85, 22);
             this.button_ok.TabIndex = 1;
@@ -63,7 +63,7 @@ namespace hw_60
             // Rules
             // 
             this.AcceptButton = this.button_ok;
-            this.ClientSize = new System.Drawing.Size(360, 198);
+            this.ClientSize = new System.Drawing.Size(360, 223);
             this.Controls.Add(this.button_ok);
             this.Controls.Add(this.label1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
