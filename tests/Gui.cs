@@ -12,8 +12,9 @@ using Xunit;
 
 namespace Tests
 {
-    // Helpers for driving the programs as a user does: console programs under mono with typed
-    // lines, forms in this process with their dialogs answered from a timer on the UI thread.
+    // Helpers for driving the programs as a user does, in this process (run with MONO_IOMAP=all, as
+    // the README says): console programs with lines typed at their Main, forms with their dialogs
+    // answered from a timer on the UI thread.
     static class Gui
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
