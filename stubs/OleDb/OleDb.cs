@@ -84,7 +84,7 @@ namespace System.Data.OleDb
                 {
                     DataRow row = table.NewRow();
                     for (int i = 0; i < positions.Length; i++)
-                        row[positions[i]] = reader[i] is string ? reader[i] : Convert.ToInt64(reader[i]);
+                        row[positions[i]] = reader[i];
                     table.Rows.Add(row);
                 }
             return table;
