@@ -174,6 +174,25 @@ namespace Tests
             });
         }
 
+        // A new game heads right whatever way the last one went, and every arrow pressed steers it.
+        [Theory]
+        [InlineData(Keys.Left, new[] { Keys.Down, Keys.Left }, 13, 11)]
+        [InlineData(Keys.Up, new[] { Keys.Up }, 14, 9)]
+        public void NewGameAfterAGameEndedHeadingLeftOrUp(Keys last, Keys[] steer, int headX, int headY)
+        {
+            Play(python =>
+            {
+                Crash(Start(python), last, 100);
+                Gui.Modal(() => Start(python), Gui.Answer(DialogResult.OK, new List<string>()));
+                Gui.Modal(() =>
+                {
+                    Tick(python);
+                    foreach (Keys key in steer) { Key(python, key); Tick(python); }
+                });
+                Assert.Equal(1, python.ArrayStruct[headX, headY].contents);
+            });
+        }
+
         [Fact]
         public void StopAndExit()
         {

@@ -436,6 +436,7 @@ namespace hw_60
                 }
             }
             flagRight = true;
+            flagUp = flagDown = flagLeft = false;
             flagGameStart = true;
             // Apples and barriers are placed after the snake is written, so the Empty check keeps
             // them off the snake.
