@@ -446,6 +446,9 @@ namespace hw_60
             // Each apple adds 2 to Points, so Points / 2 is the apple count. For example, 5 apples
             // give Points 10.
             ApplesEat.Text = Convert.ToString(Points / 2);
+            // The arrow keys go to the form again: under Mono a question box opened from the menu
+            // can leave the keyboard focus nowhere when it closes.
+            Focus();
             MoveTimer.Start();
             TimeTimer.Start();
         }
