@@ -22,14 +22,15 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("001_part.exe", "4")]
-        [InlineData("002_CSharpApplication.exe", "5")]
-        [InlineData("003_part.exe", "3")]
-        [InlineData("004_part.exe", "5")]
-        [InlineData("005_part.exe", "4")]
-        public void UnknownMenuChoiceShowsTheMenuAgain(string exe, string quit)
+        [InlineData("001_part.exe", "9", "4")]
+        [InlineData("002_CSharpApplication.exe", "9", "5")]
+        [InlineData("003_part.exe", "9", "3")]
+        [InlineData("004_part.exe", "9", "5")]
+        [InlineData("005_part.exe", "9", "4")]
+        [InlineData("002_CSharpApplication.exe", "abc", "5")]
+        public void UnknownMenuChoiceShowsTheMenuAgain(string exe, string choice, string quit)
         {
-            string output = Gui.Run(exe, "9", quit, "");
+            string output = Gui.Run(exe, choice, quit, "");
             Assert.Contains("Ваш выбор не понятен. Пожалуйста, повторите.", output);
             Assert.Equal(2, Count(output, "Меню:"));
         }
@@ -80,17 +81,21 @@ namespace Tests
             Assert.Equal(first.OrderBy(n => n), sorted);
         }
 
-        [Fact]
-        public void MatrixColumnsAreOrderedBySum()
+        // With 300 columns of 2 rows some sums are all but sure to be equal; each column must
+        // still be there once.
+        [Theory]
+        [InlineData(3, 4)]
+        [InlineData(2, 300)]
+        public void MatrixColumnsAreOrderedBySum(int rows, int columns)
         {
-            string output = Gui.Run("002_CSharpApplication.exe", "4", "3", "4", "5");
-            int[] first = Numbers(output, "Первоначальный массив:", 3), sums = Numbers(output, "Сумма элементов столбцов:");
-            int[] sorted = Numbers(output, "Отсортированный массив:", 3);
-            Func<int[], int, int[]> column = (m, c) => new[] { m[c], m[4 + c], m[8 + c] };
-            Assert.Equal(Enumerable.Range(0, 4).Select(c => column(first, c).Sum()), sums);
-            Assert.Equal(sums.OrderBy(s => s), Enumerable.Range(0, 4).Select(c => column(sorted, c).Sum()));
-            Assert.All(Enumerable.Range(0, 4), c => Assert.Contains(Enumerable.Range(0, 4),
-                o => column(first, o).SequenceEqual(column(sorted, c))));
+            string output = Gui.Run("002_CSharpApplication.exe", "4", rows.ToString(), columns.ToString(), "5");
+            int[] first = Numbers(output, "Первоначальный массив:", rows), sums = Numbers(output, "Сумма элементов столбцов:");
+            int[] sorted = Numbers(output, "Отсортированный массив:", rows);
+            Func<int[], int, int[]> column = (m, c) => Enumerable.Range(0, rows).Select(r => m[r * columns + c]).ToArray();
+            Assert.Equal(Enumerable.Range(0, columns).Select(c => column(first, c).Sum()), sums);
+            Assert.Equal(sums.OrderBy(s => s), Enumerable.Range(0, columns).Select(c => column(sorted, c).Sum()));
+            Func<int[], IEnumerable<string>> all = m => Enumerable.Range(0, columns).Select(c => string.Join(",", column(m, c))).OrderBy(c => c);
+            Assert.Equal(all(first), all(sorted));
         }
 
         [Fact]

@@ -50,8 +50,8 @@ namespace CSharpApplication.MainFun
             Console.Write("Задание 4 - Двумерный массив        - нажмите 4\n");
             Console.Write("Выход                               - нажмите 5\n\n");
             // The choice is the whole typed line parsed as an integer. Leading or trailing spaces
-            // are accepted, but any other text throws here.
-            choice = Convert.ToInt32(Console.ReadLine());
+            // are accepted; any other text leaves choice at 0, which Main reports as not understood.
+            int.TryParse(Console.ReadLine(), out choice);
             Console.Write("\n");
             return choice;
         }

@@ -14,9 +14,9 @@ namespace CSharpApplication.SortArray
                                 "- заполняет его случайными числами от -500 до 500;\n" +
                                 "- сортирует полученный массив.\n" +
                                 "Введите размерность массива.");
-            // Zero is the "not yet entered" marker, so a typed 0 is asked for again, the same as
-            // unparsable input.
-            while (n == 0)
+            // Zero is the "not yet entered" marker, so a typed 0 or a negative size is asked for
+            // again, the same as unparsable input.
+            while (n <= 0)
             {
                 try
                 {

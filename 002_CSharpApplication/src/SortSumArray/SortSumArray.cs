@@ -19,9 +19,9 @@ namespace CSharpApplication.SortSumArray
                             "- находит сумму элементов столбца;\n" +
                             "- сортирует столбцы по сумме.\n" +
                             "Введите размерность массива.\n");
-            // Zero marks a size not yet entered. A failed parse of the columns keeps the rows
-            // already read and asks for both again.
-            while (n == 0 || m == 0)
+            // Zero marks a size not yet entered, and a negative size is asked for again too. A failed
+            // parse of the columns keeps the rows already read and asks for both again.
+            while (n <= 0 || m <= 0)
             {
                 try
                 {
@@ -77,19 +77,21 @@ namespace CSharpApplication.SortSumArray
 
             // Ascending, so column 0 of correctMass receives the column with the smallest sum.
             Array.Sort(massSum);
-            // For each sorted sum, the first original column whose sum equals it is found and
-            // copied whole into position l. For example, sums 7, -3 and 2 produce the column order
-            // 1, 2, 0.
+            // For each sorted sum, the first original column not yet placed whose sum equals it is
+            // found and copied whole into position l; its index in row 0 is then set to -1, so
+            // columns with equal sums are each placed once. For example, sums 7, -3 and 2 produce
+            // the column order 1, 2, 0.
             for (l = 0; l < h; l++)
             {
                 for (k = 0; k < h; k++)
                 {
-                    if (massSum[l] == sumMass[1, k])
+                    if (massSum[l] == sumMass[1, k] && sumMass[0, k] >= 0)
                     {
                         for (i = 0; i < n; i++)
                         {
                             correctMass[i, l] = mainMass[i, sumMass[0, k]];
                         }
+                        sumMass[0, k] = -1;
                         break;
                     }
                 }
