@@ -28,6 +28,7 @@ namespace Tests
         [InlineData("004_part.exe", "9", "5")]
         [InlineData("005_part.exe", "9", "4")]
         [InlineData("002_CSharpApplication.exe", "abc", "5")]
+        [InlineData("004_part.exe", "abc", "5")]
         public void UnknownMenuChoiceShowsTheMenuAgain(string exe, string choice, string quit)
         {
             string output = Gui.Run(exe, choice, quit, "");
@@ -150,6 +151,11 @@ namespace Tests
             string output = Gui.Run(Firm, AddIvan.Concat(new[] { "4", "5", "" }).ToArray());
             Assert.Equal(1, Count(output, "Некорректный ввод. Пожалуйста, повторите."));
             Assert.Contains("Имя:\t\tИван\nФамилия:\tИванов\nВозраст:\t30\nСтаж работы:\t5\nДолжность:\tАналитик\n", output);
+
+            // An age or years of service that is not a number is asked for again.
+            output = Gui.Run(Firm, "1", "Иван", "Иванов", "abc", "30", "-1", "5", "Аналитик", "4", "5", "");
+            Assert.Equal(2, Count(output, "Некорректный ввод. Пожалуйста, повторите."));
+            Assert.Contains("Имя:\t\tИван\nФамилия:\tИванов\nВозраст:\t30\nСтаж работы:\t5\nДолжность:\tАналитик\n", output);
         }
 
         [Fact]
@@ -171,7 +177,8 @@ namespace Tests
             string output = Gui.Run(Firm, AddIvan.Concat(new[] {
                 "3", "Петр", "Сидоров", "25", "Иван", "Иванов", "30",
                 "3", "Петр", "Сидоров", "25", "Петр", "Сидоров", "25",
-                "3", "Петр", "Сидоров", "25", "Олег", "Олегов", "40", "5", "" }).ToArray());
+                "3", "Петр", "Сидоров", "x", "25", "Олег", "Олегов", "40", "5", "" }).ToArray());
+            Assert.Contains("Некорректный ввод. Пожалуйста, повторите.", output);
             Assert.Contains("Сотрудники занимают разные должности.", output);
             Assert.Contains("Сотрудники занимают одинаковые должности.", output);
             Assert.Contains("Сотрудник Олег Олегов 40 не найден.", output);

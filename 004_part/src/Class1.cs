@@ -25,11 +25,18 @@ internal class Cooperator
         Console.Write("Введите фамилию:\t\t");
         LastName = Console.ReadLine();
         Console.Write("Введите возраст сотрудника:\t");
-        // Convert.ToUInt16 throws on empty, non-numeric, negative or over-65535 input; nothing
-        // here catches it, so the exception travels up to Main and ends the menu loop.
-        Age = Convert.ToUInt16(Console.ReadLine());
+        Age = EnterNumber();
         Console.Write("Введите стаж работы:\t\t");
-        LengthOfWork = Convert.ToUInt16(Console.ReadLine());
+        LengthOfWork = EnterNumber();
+    }
+    //ввод числа: возраста или стажа
+    public static ushort EnterNumber()
+    {
+        ushort number;
+        // Empty, non-numeric, negative or over-65535 input is asked for again.
+        while (!ushort.TryParse(Console.ReadLine(), out number))
+            Console.Write("Некорректный ввод. Пожалуйста, повторите.\t");
+        return number;
     }
     
     //конструктор сотрудника
@@ -426,8 +433,8 @@ internal class Firm: IEnumerable, IEnumerator
         Console.Write("Введите фамилию:\t\t");
         lastname = Console.ReadLine();
         Console.Write("Введите возраст сотрудника:\t");
-        // Like the other numeric prompts, this throws on input that is not a valid ushort.
-        age = Convert.ToUInt16(Console.ReadLine());
+        // Like the other numeric prompts, this asks again for input that is not a valid ushort.
+        age = Cooperator.EnterNumber();
         Console.Write("\n\n");
     }
 }
@@ -498,9 +505,8 @@ class MainFun
         Console.Write("Сравнить сорудников по должности       - нажмите 3\n");
         Console.Write("Распечатать список сотрудников         - нажмите 4\n");
         Console.Write("Выход                                  - нажмите 5\n\n"); 
-        // Non-numeric input throws; it is caught only in Main's outer handler, which ends the
-        // program after printing the message.
-        choise = Convert.ToInt32(Console.ReadLine());
+        // Non-numeric input leaves choise at 0, which Main reports as not understood.
+        int.TryParse(Console.ReadLine(), out choise);
         Console.Write("\n");
         return choise;
     }
