@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -29,6 +31,7 @@ namespace Tests
         [InlineData("005_part.exe", "9", "4")]
         [InlineData("002_CSharpApplication.exe", "abc", "5")]
         [InlineData("004_part.exe", "abc", "5")]
+        [InlineData("005_part.exe", "abc", "4")]
         public void UnknownMenuChoiceShowsTheMenuAgain(string exe, string choice, string quit)
         {
             string output = Gui.Run(exe, choice, quit, "");
@@ -209,8 +212,10 @@ namespace Tests
             string folder = Tree("new.txt", "old.txt", "other.log", "sub/deep.TXT");
             File.SetLastWriteTime(Path.Combine(folder, "old.txt"), new DateTime(2000, 1, 1));
             string from = DateTime.Now.AddDays(-10).ToString("yyyy-MM-dd"), to = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd");
-            string output = Gui.Run("005_part.exe", Gui.Typed("1", folder, "*.txt", from, to, "", "4"), folder);
+            // Enter after the total comes as "\r" and "\n" from a Windows console.
+            string output = Gui.Run("005_part.exe", Gui.Typed("1", folder, "*.txt", from, to, "\r", "4"), folder);
             Assert.Contains("Всего обработано файлов: 3.", output);
+            Assert.DoesNotContain("Ваш выбор не понятен", output);
             string log = File.ReadAllText(Path.Combine(folder, "searchdate.log"));
             Assert.Contains("new.txt, изменен:", log);
             Assert.Contains("deep.TXT, изменен:", log);
@@ -223,11 +228,23 @@ namespace Tests
         public void SearchByMaskAndReplace()
         {
             string folder = Tree("a.txt", "b.log", "sub/c.txt");
+            // A file keeps its encoding; one with the text in other letters only is not rewritten.
+            File.WriteAllText(Path.Combine(folder, "u.txt"), "old text old", Encoding.Unicode);
+            string other = Path.Combine(folder, "other.txt");
+            File.WriteAllText(other, "Old Text");
+            File.SetLastWriteTime(other, new DateTime(2000, 1, 1));
             string output = Gui.Run("005_part.exe", "2", folder, "*.txt", "old", "new", "4");
-            Assert.Contains("Всего обработано файлов: 2.", output);
-            Assert.Equal("new text new", File.ReadAllText(Path.Combine(folder, "a.txt")));
+            Assert.Contains("Всего обработано файлов: 4.", output);
+            Assert.Equal(Encoding.ASCII.GetBytes("new text new"), File.ReadAllBytes(Path.Combine(folder, "a.txt")));
             Assert.Equal("new text new", File.ReadAllText(Path.Combine(folder, "sub/c.txt")));
             Assert.Equal("old text old", File.ReadAllText(Path.Combine(folder, "b.log")));
+            Assert.Equal(Encoding.Unicode.GetPreamble().Concat(Encoding.Unicode.GetBytes("new text new")), File.ReadAllBytes(Path.Combine(folder, "u.txt")));
+            Assert.Equal(new DateTime(2000, 1, 1), File.GetLastWriteTime(other));
+
+            // An empty text to search for replaces nothing.
+            output = Gui.Run("005_part.exe", "2", folder, "*.txt", "", "x", "4");
+            Assert.Contains("Всего обработано файлов: 4.", output);
+            Assert.Equal("new text new", File.ReadAllText(Path.Combine(folder, "a.txt")));
         }
 
         static readonly string[] ToDelete = { "a.tmp", "keep.txt", "dir.tmp/inner.txt", "other/b.tmp" };
@@ -243,6 +260,20 @@ namespace Tests
             Assert.Contains("Всего обработано файлов: 3.", output);
             Assert.Equal(new[] { "keep.txt", "other" }, Left(folder));
             Assert.Contains("Поиск не дал результатов!", output);
+
+            // Only '?' and '*' of a mask stand for other characters.
+            folder = Tree("a+.tmp", "aa.tmp");
+            Gui.Run("005_part.exe", "3", folder, "a+.tmp", "1", "4");
+            Assert.Equal(new[] { "aa.tmp" }, Left(folder));
+
+            // A file that can't be deleted is reported, and the menu is shown again.
+            string locked = Path.Combine(folder, "aa.tmp");
+            Process.Start("chattr", "+i " + locked).WaitForExit();
+            try { output = Gui.Run("005_part.exe", "3", folder, "*.tmp", "1", "4", "4"); }
+            finally { Process.Start("chattr", "-i " + locked).WaitForExit(); }
+            Assert.Contains("Access to the path", output);
+            Assert.Equal(2, Count(output, "Ваши дальнейшие действия:"));
+            Assert.Equal(new[] { "aa.tmp" }, Left(folder));
         }
 
         // The number the program listed a path under.
@@ -258,6 +289,12 @@ namespace Tests
                 : shown.EndsWith("под номером - ") ? Number(shown, "dir.tmp") : shown.EndsWith("нажмите 4\n\n") ? "4" : null);
             Assert.Equal(new[] { "a.tmp", "keep.txt", "other", "other/b.tmp" }, Left(folder));
             Assert.Contains("Удаление произведено!", output);
+
+            // Text at the menu and a range that ends before it starts are refused.
+            output = Gui.Run("005_part.exe", "3", folder, "*.tmp", "abc", "3", "1", "0", "4", "4");
+            Assert.Contains("Ваш выбор не понятен. Пожалуйста, повторите.", output);
+            Assert.Contains("Вы ввели недопустимые зачения.", output);
+            Assert.Equal(new[] { "a.tmp", "keep.txt", "other", "other/b.tmp" }, Left(folder));
 
             output = Gui.Run("005_part.exe", "3", folder, "*.tmp", "3", "1", "2", "4");
             Assert.Contains("Всего обработано файлов: 2.", output);

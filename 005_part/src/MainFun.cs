@@ -15,9 +15,9 @@ class MainFun
                 case 1:
                     SearchDate firstTask = new SearchDate();
                     firstTask.MainSearchDate();
-                    // Waits for a key so the task 1 total stays visible before the menu is shown
-                    // again.
-                    Console.Read();
+                    // Waits for Enter so the task 1 total stays visible before the menu is shown
+                    // again; the whole line is read, so nothing of it is left for the menu.
+                    Console.ReadLine();
                     break;
 
                 case 2:
@@ -50,9 +50,8 @@ class MainFun
         Console.Write("Задание 2 - Поиск и замена текста        - нажмите 2\n");
         Console.Write("Задание 3 - Поиск и удаление найденного  - нажмите 3\n");
         Console.Write("Выход                                    - нажмите 4\n\n");
-        // Non-numeric input throws here and is not caught, so it ends the program instead of
-        // reaching the default case.
-        choice = Convert.ToInt32(Console.ReadLine());
+        // Non-numeric input leaves choice at 0, which reaches the default case.
+        int.TryParse(Console.ReadLine(), out choice);
         Console.Write("\n");
         return choice;
     }

@@ -27,10 +27,10 @@ class SearchAndDel
         }
         else
         {
-            // Подготока маски: '.','?','*'
-            strMask = strMask.Replace(@".", @"\.");
-            strMask = strMask.Replace("?", ".");
-            strMask = strMask.Replace("*", ".*");
+            // Подготока маски: всё, кроме '?' и '*', совпадает буквально
+            strMask = Regex.Escape(strMask);
+            strMask = strMask.Replace(@"\?", ".");
+            strMask = strMask.Replace(@"\*", ".*");
             strMask = "^" + strMask + "$";
             // Формирование регулярного выражения для фильтрации файлов и каталогов
             Regex regMask = new Regex(strMask, RegexOptions.IgnoreCase);
@@ -188,7 +188,7 @@ class SearchAndDel
     // Метод для удаления выбранного под номером
     private bool DelChoice(ArrayList alist, uint choice)
     {
-        if ((choice >= 0) && (choice <= alist.Count))
+        if ((choice >= 1) && (choice <= alist.Count))
         {
             // The entry is tried as a folder first, then as a file, since the list stores both as
             // plain paths.
@@ -229,10 +229,10 @@ class SearchAndDel
     private bool DelDiapason(ArrayList alist, uint start, uint finish)
     {
         // Numbers are 1-based; deleting runs ascending over start..finish, e.g. 2..4 calls
-        // DelChoice for 2, 3 and 4.
+        // DelChoice for 2, 3 and 4. A range that starts at 0 or ends before it starts is refused.
         uint count = (uint)alist.Count;
 
-        if ((start >= 0) && (start <= count) && (finish >= 0) && (finish <= count))
+        if ((start >= 1) && (start <= count) && (finish >= start) && (finish <= count))
         {
             for (uint i = 0; i < count; i++)
             {
@@ -260,7 +260,8 @@ class SearchAndDel
         Console.Write("Удалить указанный файл (каталог)     - нажмите 2\n");
         Console.Write("Удалить диапазон файлов (каталогов)  - нажмите 3\n");
         Console.Write("Выход                                - нажмите 4\n\n");
-        choice = Convert.ToInt32(Console.ReadLine());
+        // Non-numeric input leaves choice at 0, which reaches the default case.
+        int.TryParse(Console.ReadLine(), out choice);
         Console.Write("\n");
         return choice;
     }
@@ -280,9 +281,18 @@ class SearchAndDel
             switch (Menu())
             {
                 case 1:
-                    DelFilesDirs(dirinfo, regMask, count);
-                    quit = true;
-                    if (quit) Console.WriteLine("Удаление произведено!\n");
+                    try
+                    {
+                        // A file or folder that can't be deleted is reported by message, and the
+                        // menu repeats.
+                        DelFilesDirs(dirinfo, regMask, count);
+                        quit = true;
+                        if (quit) Console.WriteLine("Удаление произведено!\n");
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine(ex.Message);
+                    }
                     break;
 
                 case 2:

@@ -46,16 +46,23 @@ class SearchDate
         }
         else
         {
-            // Dots are escaped first; doing it after the '?' step would also escape the dots that
-            // '?' turns into. Example: "*.txt" becomes "^.*\.txt$".
-            strMask = strMask.Replace(@".", @"\.");
-            strMask = strMask.Replace("?", ".");
-            strMask = strMask.Replace("*", ".*");
+            // The mask is escaped first, so that only '?' and '*' keep a meaning; doing it after
+            // them would also escape the dots they turn into. Example: "*.txt" becomes "^.*\.txt$".
+            strMask = Regex.Escape(strMask);
+            strMask = strMask.Replace(@"\?", ".");
+            strMask = strMask.Replace(@"\*", ".*");
             strMask = "^" + strMask + "$";
             Regex regMask = new Regex(strMask, RegexOptions.IgnoreCase);
             // FileMode.Create truncates the report from any earlier run.
             FileStream fs = new FileStream("searchdate.log", FileMode.Create, FileAccess.Write);
             StreamWriter sw = new StreamWriter(fs);
+            sw.WriteLine("Задание");
+            sw.WriteLine("Создать программу, которая ищет в указанном каталоге файлы, удовлетворяющие заданной маске, и дата последней модификации которых находится в указанном диапазоне.");
+            sw.WriteLine("Поиск производится как в указанном каталоге, так и в его подкаталогах.");
+            sw.WriteLine("Результаты поиска сбрасываются в файл отчета.");
+            sw.WriteLine();
+            sw.WriteLine("--------Найденные файлы-------");
+            sw.WriteLine();
             // The count covers every file matching the mask, whether or not its date falls in the
             // range.
             ulong count = FindFiles(dirinfo, regMask, startDate, finishDate, sw);
@@ -93,13 +100,6 @@ class SearchDate
                 // not listed.
                 if ((fileDate > std) && (fileDate < fd))
                 {
-                    sw.WriteLine("Задание");
-                    sw.WriteLine("Создать программу, которая ищет в указанном каталоге файлы, удовлетворяющие заданной маске, и дата последней модификации которых находится в указанном диапазоне.");
-                    sw.WriteLine("Поиск производится как в указанном каталоге, так и в его подкаталогах.");
-                    sw.WriteLine("Результаты поиска сбрасываются в файл отчета.");
-                    sw.WriteLine();
-                    sw.WriteLine("--------Найденные файлы-------");
-                    sw.WriteLine();
                     sw.WriteLine("Каталог: {0}", dirinfo.FullName);
                     // The number shown is the running mask count in this folder, so numbers can
                     // skip files outside the date range.

@@ -8,6 +8,11 @@ using System.Text;
 /// </summary>
 class SearchText
 {
+    // A file without a byte order mark is read and written in the system's code page, and one
+    // with a mark in the encoding that the mark names. Where the system's code page is UTF-8 (as
+    // under Mono), Encoding.Default would write a mark, so a UTF-8 encoding without one is used.
+    static readonly Encoding FileEncoding = Encoding.Default.CodePage == 65001 ? new UTF8Encoding(false) : Encoding.Default;
+
     public void MainSearchText()
     {
         Console.Write("Введите путь к каталогу: ");
@@ -27,13 +32,13 @@ class SearchText
         else
         {
             // Формирование регулярного выражения для фильтрации фалов
-            strMask = strMask.Replace(@".", @"\.");
-            strMask = strMask.Replace("?", ".");
-            strMask = strMask.Replace("*", ".*");
+            strMask = Regex.Escape(strMask);
+            strMask = strMask.Replace(@"\?", ".");
+            strMask = strMask.Replace(@"\*", ".*");
             strMask = "^" + strMask + "$";
             Regex regMask = new Regex(strMask, RegexOptions.IgnoreCase);
             // Пересоздание регулярного выражения для поиска с точным совпадением искомой строки
-            Regex regText = new Regex(Regex.Escape(strText), RegexOptions.IgnoreCase);
+            Regex regText = new Regex(Regex.Escape(strText));
             // Поиск с заданной маской, начиная с указанного каталога
             ulong count = FindFiles(dirinfo, regText, regMask, strText, replaceText);
             // Вывод результата
@@ -45,6 +50,7 @@ class SearchText
     private ulong FindFiles(DirectoryInfo dirinfo, Regex regText, Regex regMask, string Stext, string Rtext)
     {
         string text;
+        Encoding encoding;
         StreamReader sr = null;
         StreamWriter sw = null;
         MatchCollection mc = null;
@@ -69,20 +75,21 @@ class SearchText
                 // Подсчёт
                 sum++;
                 // Чтение содержимого файла в строку
-                sr = new StreamReader(dirinfo.FullName + "\\" + file.Name, Encoding.Default);
+                sr = new StreamReader(dirinfo.FullName + "\\" + file.Name, FileEncoding);
                 // The file is read in full and closed before any rewrite, so the same path can be
-                // reopened for writing.
+                // reopened for writing. Its encoding is kept to write it back in.
                 text = sr.ReadToEnd();
+                encoding = sr.CurrentEncoding;
                 sr.Close();
                 // Поиск совпадения с искомой строкой
                 mc = regText.Matches(text);
-                // Только при условии, что есть совпадения
-                if (mc.Count > 0)
+                // Только при условии, что есть совпадения; пустой текст для поиска не заменяется
+                if (mc.Count > 0 && Stext.Length > 0)
                 {
                     // Заменяем искомую строку на новую
                     text = text.Replace(Stext, Rtext);
                     // Заменяем старую версию файла на новую
-                    sw = new StreamWriter(dirinfo.FullName + "\\" + file.Name);
+                    sw = new StreamWriter(dirinfo.FullName + "\\" + file.Name, false, encoding);
                     sw.Write(text);
                     sw.Close();
                 }
