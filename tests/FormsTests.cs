@@ -41,6 +41,10 @@ namespace Tests
                 Assert.Equal("sub", sub.Text);
                 Assert.Single(sub.Nodes);
                 Assert.Equal("inner", Open(node.Nodes, "sub").Nodes[0].Text);
+                // Opened again, a folder lists each subfolder once.
+                node.Collapse();
+                node.Expand();
+                Assert.Single(sub.Nodes);
 
                 tree.SelectedNode = node;
                 Gui.Pump();

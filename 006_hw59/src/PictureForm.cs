@@ -130,9 +130,10 @@ namespace hw_59
             try
             {
                 // Loading runs one level ahead: when a node expands, each child folder gets its
-                // own subfolders so it shows an expand sign before it is opened.
+                // own subfolders so it shows an expand sign before it is opened. A child that has
+                // them from an earlier expand keeps them.
                 foreach (TreeNode node in e.Node.Nodes)
-                    if (node.Tag == "Dir") FillByDirectories(node);
+                    if (node.Tag == "Dir" && node.Nodes.Count == 0) FillByDirectories(node);
                 FileList.BeginUpdate(); FileList.Items.Clear();
                 FillByFiles(e.Node);
                 FileList.EndUpdate();
@@ -179,7 +180,10 @@ namespace hw_59
                         Picture.SizeMode = PictureBoxSizeMode.CenterImage;
                     else Picture.SizeMode = PictureBoxSizeMode.Zoom;
                     // The image is loaded a second time from the file for display; the bitmap
-                    // above is used only to read its dimensions.
+                    // above is used only to read its dimensions, and the image shown before is
+                    // released with its file.
+                    bm.Dispose();
+                    if (Picture.Image != null) Picture.Image.Dispose();
                     Picture.Image = Image.FromFile(FName);
                 }
                 catch
