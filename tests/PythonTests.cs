@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using hw_60;
@@ -171,6 +172,31 @@ namespace Tests
                 Assert.Equal(0, Gui.Get<int>(python, "Points"));
                 Assert.Equal(0, Gui.Get<int>(python, "Seconds"));
                 Assert.Equal(new[] { 3, 2, 1 }, Row(python, 11, 13));
+            });
+        }
+
+        // How the painters of the first apple's cell draw it.
+        static Color[] Apple(Python python)
+        {
+            int at = Array.FindIndex(python.ArrayStruct.Cast<Python.MyStruct>().ToArray(), cell => cell.contents == -1);
+            PictureBox[,] cells = Gui.Get<PictureBox[,]>(python, "PictureArray");
+            PictureBox apple = cells[at / cells.GetLength(1), at % cells.GetLength(1)];
+            using (var picture = new Bitmap(10, 10))
+            {
+                using (Graphics g = Graphics.FromImage(picture)) Gui.Call(apple, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, 10, 10)));
+                return Enumerable.Range(0, 100).Select(p => picture.GetPixel(p % 10, p / 10)).ToArray();
+            }
+        }
+
+        [Fact]
+        public void NewGameDrawsItsApplesAsTheFirstGameDid()
+        {
+            Play(python =>
+            {
+                Click(python, "newgame");
+                Color[] first = Apple(python);
+                Gui.Modal(() => Click(python, "newgame"), Gui.Answer(DialogResult.OK, new List<string>()));
+                Assert.Equal(first, Apple(python));
             });
         }
 

@@ -393,6 +393,12 @@ namespace hw_60
                             }
                             else
                             {
+                                // Every interior cell goes back to the body painter alone: the
+                                // head, apple and barrier painters of the last game are taken off.
+                                PictureArray[i, j].Paint -= new PaintEventHandler(PictureArray_PaintHead);
+                                PictureArray[i, j].Paint -= new PaintEventHandler(PictureArray_PaintApples);
+                                PictureArray[i, j].Paint -= new PaintEventHandler(PictureArray_PaintBarriers);
+                                PictureArray[i, j].Paint -= new PaintEventHandler(PictureArray_Paint);
                                 PictureArray[i, j].Paint += new PaintEventHandler(PictureArray_Paint);
                                 PictureArray[i, j].Visible = false;
                                 PictureArray[i, j].Invalidate();
@@ -470,57 +476,60 @@ namespace hw_60
         {
             DialogApples = new CountApples(this);
             DialogApples.ShowDialog(this);
+            DialogApples.Dispose();
         }
         // Обработка пункта меню Количество препятствий...
         private void OnAmountBarriers(Object obj, EventArgs ea)
         {
             DialogBarrier = new CountBarrier(this);
             DialogBarrier.ShowDialog(this);
+            DialogBarrier.Dispose();
         }
         // Обработка пункта меню Правила.
         private void OnRules(Object obj, EventArgs ea)
         {
             DialogRules = new Rules();
             DialogRules.ShowDialog(this);
+            DialogRules.Dispose();
         }
         // Окрашивает заулы в зеленный цвет, представлен как питон. 
         private void PictureArray_Paint(object obj, PaintEventArgs p)
         {
-            brush = new SolidBrush(Color.Green);
+            brush = Brushes.Green;
             g = p.Graphics;
             g.FillEllipse(brush, 0, 0, WidthPython, WidthPython);
-            brush = new SolidBrush(Color.YellowGreen);
+            brush = Brushes.YellowGreen;
             g.FillEllipse(brush, WidthPython / 2 - 2, WidthPython / 2 - 2, 4, 4);
         }
         // Окрашивает в коричневый цвет, голова питона. 
         private void PictureArray_PaintHead(Object obj, PaintEventArgs p)
         {
-            brush = new SolidBrush(Color.Brown);
+            brush = Brushes.Brown;
             g = p.Graphics;
             g.FillEllipse(brush, 0, 0, WidthPython, WidthPython);
-            brush = new SolidBrush(Color.Tomato);
+            brush = Brushes.Tomato;
             g.FillEllipse(brush, WidthPython / 2 - 2, WidthPython / 2 - 2, 4, 4);
         }
         // Окрашивает контур цветом. 
         private void PictureArray_PaintContour(Object obj, PaintEventArgs p)
         {
-            brush = new SolidBrush(SystemColors.Desktop);
+            brush = SystemBrushes.Desktop;
             g = p.Graphics;
             g.FillRectangle(brush, new Rectangle(0, 0, WidthPython, WidthPython));
         }
         // Окрашивает яблоко, устанавливает черенок.
         private void PictureArray_PaintApples(Object obj, PaintEventArgs p)
         {
-            brush = new SolidBrush(Color.Yellow);
+            brush = Brushes.Yellow;
             g = p.Graphics;
             g.FillEllipse(brush, 1, 1, WidthPython - 1, WidthPython - 1);
-            brush = new SolidBrush(Color.Green);
+            brush = Brushes.Green;
             g.FillEllipse(brush, WidthPython / 2, 0, 2, 4);
         }
 
         private void PictureArray_PaintBarriers(Object obj, PaintEventArgs p)
         {
-            brush = new SolidBrush(SystemColors.Desktop);
+            brush = SystemBrushes.Desktop;
             g = p.Graphics;
             g.FillEllipse(brush, 0, 0, WidthPython, WidthPython);
         }
@@ -610,6 +619,7 @@ namespace hw_60
                         {
                             ArrayStruct[i, j].contents++;
                             PictureArray[i, j].Paint -= new PaintEventHandler(PictureArray_PaintHead);
+                            PictureArray[i, j].Paint -= new PaintEventHandler(PictureArray_Paint);
                             PictureArray[i, j].Paint += new PaintEventHandler(PictureArray_Paint);
                             PictureArray[i, j].Invalidate();
                         }
