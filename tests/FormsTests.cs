@@ -72,7 +72,7 @@ namespace Tests
         public void SearchFilesByMasksInFolders()
         {
             string folder = Gui.Folder();
-            foreach (string name in new[] { "a.txt", "B.TXT", "c.log" }) File.WriteAllText(Path.Combine(folder, name), "");
+            foreach (string name in new[] { "a.txt", "B.TXT", "c.log", "e(1).dat", "e1.dat" }) File.WriteAllText(Path.Combine(folder, name), "");
             Directory.CreateDirectory(Path.Combine(folder, "sub"));
             File.WriteAllText(Path.Combine(folder, "sub", "d.txt"), "");
             using (var search = new hw_61.SearchFilesMask())
@@ -89,22 +89,26 @@ namespace Tests
                 Gui.Modal(addMask.PerformClick, Type("*.txt"));
                 Gui.Modal(addMask.PerformClick, Type("abc"), Gui.Answer(DialogResult.OK, shown));
                 Gui.Modal(addMask.PerformClick, Type("*.log"));
+                Gui.Modal(addMask.PerformClick, Type("e(1).dat"));
                 Assert.Equal(new[] { "Правильно введите маску файла - имя.расширение." }, shown);
-                Assert.Equal(new object[] { "*.txt", "*.log" }, search.MaskFiles.Items.Cast<object>());
+                Assert.Equal(new object[] { "*.txt", "*.log", "e(1).dat" }, search.MaskFiles.Items.Cast<object>());
 
+                // A folder that can't be read, listed first, doesn't stop the search of the others.
                 var paths = Gui.Get<ListBox>(search, "paths");
+                string missing = Path.Combine(folder, "missing");
+                paths.Items.Add(missing);
                 paths.Items.Add(folder);
-                paths.Items.Add(Path.Combine(folder, "missing"));
+                paths.Items.Add(Path.Combine(folder, "gone"));
                 search.MaskFiles.SelectedIndex = 1;
                 Gui.Get<Button>(search, "delete_mask").PerformClick();
-                paths.SelectedIndex = 1;
+                paths.SelectedIndex = 2;
                 Gui.Get<Button>(search, "delete_path").PerformClick();
-                Assert.Equal(new object[] { "*.txt" }, search.MaskFiles.Items.Cast<object>());
-                Assert.Equal(new object[] { folder }, paths.Items.Cast<object>());
+                Assert.Equal(new object[] { "*.txt", "e(1).dat" }, search.MaskFiles.Items.Cast<object>());
+                Assert.Equal(new object[] { missing, folder }, paths.Items.Cast<object>());
 
                 Gui.Get<Button>(search, "button_search").PerformClick();
                 Gui.Pump(() => !Gui.Get<Thread>(search, "Threads").IsAlive);
-                Assert.Equal(new[] { Path.Combine(folder, "a.txt"), Path.Combine(folder, "B.TXT") },
+                Assert.Equal(new[] { Path.Combine(folder, "a.txt"), Path.Combine(folder, "B.TXT"), Path.Combine(folder, "e(1).dat") },
                     Gui.Get<ListBox>(search, "result").Items.Cast<string>().OrderBy(p => p));
             }
         }

@@ -105,6 +105,7 @@ namespace hw_61
 		      // the mask straight to MaskFiles.
 		      AddMask_dialog = new AddMaskFile(this);
 		      AddMask_dialog.ShowDialog(this);
+		      AddMask_dialog.Dispose();
         }
 
         // очистка указанной пользователем маски файла
@@ -151,6 +152,8 @@ namespace hw_61
             // Each click starts a new thread, and the field keeps only the latest one. Results are
             // never cleared, so they build up across searches.
             Threads = new Thread(new ParameterizedThreadStart(ThreadSearch));
+            // A background thread doesn't keep the program running after it is closed.
+            Threads.IsBackground = true;
             // The form is passed as the thread argument and cast back in ThreadSearch.
             Threads.Start(this);
         }
@@ -193,11 +196,11 @@ namespace hw_61
                     //получаем информацию о пути
                     DirectoryInfo dir = new DirectoryInfo(name_path);
                     //подготавливаем маску
-                    string pattern = mask_file.Replace(".", "\\.");
-                    // The dot was escaped first. If it were escaped later, the dots added for "?"
-                    // and "*" would become literal dots.
-                    pattern = pattern.Replace("?", ".");
-                    pattern = pattern.Replace("*", ".*");
+                    string pattern = Regex.Escape(mask_file);
+                    // The mask was escaped first, so that only "?" and "*" keep a meaning. If it
+                    // were escaped later, the dots added for them would become literal dots.
+                    pattern = pattern.Replace("\\?", ".");
+                    pattern = pattern.Replace("\\*", ".*");
                     // With both anchors the whole name must match. For example, "a?.txt" becomes
                     // "^a.\.txt$", which matches "AB.txt" but not "ab.txt.bak".
                     pattern = "^" + pattern + "$";
@@ -214,7 +217,8 @@ namespace hw_61
                     }
                     catch
                     {
-                        return;
+                        // A folder that can't be read is passed over; the others are still searched.
+                        continue;
                     }
                     //просматриваем путь поиска
                     foreach (FileInfo fi in files)
@@ -224,8 +228,16 @@ namespace hw_61
                         {
                             // выводим имя файла
                             file_name = fi.FullName;
-                            // вызываем делегат
-                            search_file.Invoke(search_file.SearchDelegate, new object[] {file_name});
+                            // вызываем делегат; when the form has been closed meanwhile, the
+                            // search ends
+                            try
+                            {
+                                search_file.Invoke(search_file.SearchDelegate, new object[] {file_name});
+                            }
+                            catch (InvalidOperationException)
+                            {
+                                return;
+                            }
                         }
                     } // foreach
                 } // for j
