@@ -10,7 +10,7 @@ namespace CSharpApplication.Palindrome
                           "Введите строку без знаков препинания.\n");
             // ReadLine returns the typed line without the newline, so only spaces need to be
             // dropped before comparing.
-            string s = Convert.ToString(Console.ReadLine());
+            string s = Console.ReadLine();
             //переводим всё в нижний регистр и создаем новую строку без учета пробелов
             string s1, s2;
             char[] ch1, ch2;

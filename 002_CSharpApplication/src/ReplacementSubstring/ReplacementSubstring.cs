@@ -18,11 +18,11 @@ namespace CSharpApplication.ReplacementSubstring
                 {
                     // Any exception thrown below restarts the loop from the text prompt, so all
                     // three strings are read again.
-                    s = Convert.ToString(Console.ReadLine());
+                    s = Console.ReadLine();
                     Console.Write("\nВведите подстроку для поиска.\n");
-                    s1 = Convert.ToString(Console.ReadLine());
+                    s1 = Console.ReadLine();
                     Console.Write("\nВведите построку для замены.\n");
-                    s2 = Convert.ToString(Console.ReadLine());
+                    s2 = Console.ReadLine();
                     // Every occurrence of s1 is replaced, not only the first. An empty s1 makes
                     // Replace throw ArgumentException, which leads back to the text prompt.
                     s3 = s.Replace(s1, s2);
