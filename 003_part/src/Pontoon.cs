@@ -17,12 +17,6 @@ public class Pontoon
     private int PointsPlayer = 0; // Кол-во очков игрока
     private int PointsComp = 0; // Кол-во очков компьютера (соперника)
     
-    public Pontoon()
-    {
-        // Replaces the 5x2 arrays from the field initializers. Only columns 0 and 1 are used.
-        CardsPlayer = new int[5,5];
-        CardsComp = new int[5,5];
-    }
     public static void MainPontoon()
     {
         int i;
@@ -211,7 +205,7 @@ public class Pontoon
         System.Console.WriteLine("*\t*");
         System.Console.WriteLine("*\t*");
         // Code 49 is shown as the number 10. Other codes are shown as one character.
-        if ((ushort)array[line, 0] == 49) 
+        if (array[line, 0] == 49) 
             System.Console.Write("*  " + 10 + " ");
         else 
             System.Console.Write("*  " + (char)array[line, 0] + " ");
