@@ -404,8 +404,8 @@ internal class Firm: IEnumerable, IEnumerator
     //Обработка ввода даннх должностей сотрудников
     private void EnterAppCoop(Cooperator coop)
     {
-        int Viber = -1;
-        while (Viber < 0)
+        int choice = -1;
+        while (choice < 0)
         {
             Console.WriteLine("Введите должность, которую занимает сотрудник.");
             Console.WriteLine("Программист, Аналитик, Менеджер, Бухгалтер, Секретарь, Директор");
@@ -415,7 +415,7 @@ internal class Firm: IEnumerable, IEnumerator
             if (Enum.IsDefined(typeof(Appointment), s))
             {
                 coop.AppointmentCooperator = s;
-                Viber = 1;
+                choice = 1;
             }
             else
             {
