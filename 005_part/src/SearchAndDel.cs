@@ -213,7 +213,6 @@ class SearchAndDel
             {
                 // The folder is emptied before Delete(), which fails on a non-empty folder.
                 DelFiles(dirinfo, 0);
-                DirectoryInfo[] dirs = dirinfo.GetDirectories();
                 dirinfo.Delete();
                 return true;
             }
