@@ -259,7 +259,7 @@ namespace Tests
         {
             Play(python =>
             {
-                Gui.Modal(() => Click(python, "amoun2"), Type("12"));
+                Gui.Modal(() => Click(python, "amount2"), Type("12"));
                 Click(python, "newgame");
                 Assert.Equal(12, Count(python, c => c == -2));
             });

@@ -16,7 +16,7 @@ namespace hw_60
         private ToolStripMenuItem tuning;
         private ToolStripMenuItem amount;
         private ToolStripMenuItem rules;
-        private ToolStripMenuItem amoun2;
+        private ToolStripMenuItem amount2;
         private ToolStripMenuItem stopgame;
         private Label label1;
         private Label label2;
@@ -83,7 +83,7 @@ namespace hw_60
             this.exit = new System.Windows.Forms.ToolStripMenuItem();
             this.tuning = new System.Windows.Forms.ToolStripMenuItem();
             this.amount = new System.Windows.Forms.ToolStripMenuItem();
-            this.amoun2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.amount2 = new System.Windows.Forms.ToolStripMenuItem();
             this.rules = new System.Windows.Forms.ToolStripMenuItem();
             this.stopgame = new System.Windows.Forms.ToolStripMenuItem();
             this.label1 = new System.Windows.Forms.Label();
@@ -137,7 +137,7 @@ namespace hw_60
             // 
             this.tuning.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.amount,
-            this.amoun2});
+            this.amount2});
             this.tuning.Name = "tuning";
             this.tuning.Size = new System.Drawing.Size(79, 20);
             this.tuning.Text = "Настройки";
@@ -148,11 +148,11 @@ namespace hw_60
             this.amount.Size = new System.Drawing.Size(230, 22);
             this.amount.Text = "Количество яблок...";
             // 
-            // amoun2
+            // amount2
             // 
-            this.amoun2.Name = "amoun2";
-            this.amoun2.Size = new System.Drawing.Size(230, 22);
-            this.amoun2.Text = "Количество препятствий...";
+            this.amount2.Name = "amount2";
+            this.amount2.Size = new System.Drawing.Size(230, 22);
+            this.amount2.Text = "Количество препятствий...";
             // 
             // rules
             // 
@@ -337,7 +337,6 @@ namespace hw_60
         // Устанавливаются настройки игрового поля.
         private void Initialize()
         {              
-            brush = new SolidBrush(SystemColors.Desktop);
             NewGame = newgame;
             NewGame.Click += new EventHandler(OnNewGame);
             StopGame = stopgame;
@@ -346,7 +345,7 @@ namespace hw_60
             Exit.Click += new EventHandler(OnExit);
             AmountApples = amount;
             AmountApples.Click += new EventHandler(OnAmountApples);
-            AmountBarriers = amoun2;
+            AmountBarriers = amount2;
             AmountBarriers.Click += new EventHandler(OnAmountBarriers);
             Rules = rules;
             Rules.Click += new EventHandler(OnRules);
@@ -686,7 +685,7 @@ namespace hw_60
         {
             bool flag = false;
             int HeadY = 0;
-            int EndTail = 0;
+            int HeadX = 0;
 
             for (int j = 0; j < Line; j++)
             {
@@ -697,22 +696,22 @@ namespace hw_60
                     {
                         if (flagLeft) // Если головля питона смотрит влево.
                         {
-                            EndTail = i - 1; 
+                            HeadX = i - 1; 
                             HeadY = j;
                         }
                         else if (flagRight) // Если головля питона смотрит вправо.
                         {
-                            EndTail = i + 1; 
+                            HeadX = i + 1; 
                             HeadY = j;
                         }
                         else if (flagDown) // Если головля питона смотрит вниз.
                         {
-                            EndTail = i; 
+                            HeadX = i; 
                             HeadY = j + 1;
                         }
                         else if (flagUp) // Если головля питона смотрит вверх.
                         {
-                            EndTail = i; 
+                            HeadX = i; 
                             HeadY = j - 1;
                         }
                         // Условия при которых питон продолжает существовать.
@@ -720,11 +719,11 @@ namespace hw_60
                             flag = false;
                         else if (HeadY < 1)
                             flag = false;
-                        else if (EndTail >= Column - 1)
+                        else if (HeadX >= Column - 1)
                             flag = false;
-                        else if (EndTail < 1)
+                        else if (HeadX < 1)
                             flag = false;
-                        else if (ArrayStruct[EndTail, HeadY].contents == Empty | ArrayStruct[EndTail, HeadY].contents == Apple)
+                        else if (ArrayStruct[HeadX, HeadY].contents == Empty | ArrayStruct[HeadX, HeadY].contents == Apple)
                             flag = true;
                         // Only the inner loop is left. The outer loop keeps scanning, but no other
                         // cell holds 1.
