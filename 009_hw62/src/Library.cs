@@ -48,7 +48,7 @@ namespace hw_62
             datagrid.ClientSize = new Size(ClientSize.Width, ClientSize.Height-100);
             datagrid.Location = new Point(0, 0);
             datagrid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            datagrid.CaptionText = command.CommandText.ToString();
+            datagrid.CaptionText = command.CommandText;
 
             Query.Parent = this;
             Query.Dock = DockStyle.Bottom;
@@ -100,7 +100,6 @@ namespace hw_62
             // A fresh DataSet is made on every run so a select fills an empty set and Tables[0] is
             // the new result rather than a table appended to the old one; the grid keeps showing
             // the previous table until ExecuteQuerySelect rebinds it.
-            dataset = null;
             dataset = new DataSet("Library");
 
             // Only the first six characters, lower-cased, pick the branch; text shorter than six
@@ -172,7 +171,7 @@ namespace hw_62
             // Fill uses the adapter's SelectCommand, so it is reassigned to the shared command
             // before each fill.
             adapter.SelectCommand = command;
-            datagrid.CaptionText = command.CommandText.ToString();
+            datagrid.CaptionText = command.CommandText;
             adapter.Fill(dataset);
             datagrid.DataSource = dataset.Tables[0];
         }
