@@ -71,27 +71,25 @@ namespace hw_63
 
             int i = 0;
             int offsetX =250,
-                offestY=170,
+                offsetY=170,
                 xGridMinimum=10,
                 yGridMinimum=10,
-                yGridSize=200,
-                xGridSize=150;
+                xGridSize=200,
+                yGridSize=150;
                 // Создайте набор DataGrid
 
             foreach(DataRow item in Tables.Rows){
                 // Row[2] of the OLE DB Tables schema rowset is TABLE_NAME, so it is used both as
                 // the grid caption and as the DataSet table name.
-                string path = (string)item[2];
+                string tableName = (string)item[2];
                 datagrid[i] = new DataGrid();             // <-- Create DataGrid
                 datagrid[i].Parent = this;
                 // Indexing by position works because FillDataSet walked the same Tables rows in
                 // the same order, adding one DataTable per row.
                 datagrid[i].DataSource = dataset.Tables[i];
-                // Size takes width then height, so each grid is 200 wide and 150 tall, despite the
-                // variable names.
-                datagrid[i].ClientSize = new Size(yGridSize,xGridSize);
+                datagrid[i].ClientSize = new Size(xGridSize,yGridSize);
                 datagrid[i].Location = new Point(xGridMinimum,yGridMinimum);
-                datagrid[i].CaptionText = path;
+                datagrid[i].CaptionText = tableName;
                 datagrid[i].CaptionFont = new Font("Verdana", 10);
                 datagrid[i].LinkColor = Color.Blue;
                 datagrid[i].Font = new Font("Arial", 7);
@@ -102,8 +100,8 @@ namespace hw_63
                 ++i;
                 // Grids stack down a column 170 apart. After every fourth grid, y resets to 10 and
                 // x moves right by 250. For example, grid 5 is drawn at (260, 10).
-                if (i < 4) yGridMinimum += offestY;
-                else if(!(i % 4 == 0)) yGridMinimum += offestY;
+                if (i < 4) yGridMinimum += offsetY;
+                else if(!(i % 4 == 0)) yGridMinimum += offsetY;
                 else if(i % 4 == 0) {//Каждая 4-я таблица начинает новый столбец
                     yGridMinimum = 10;
                     xGridMinimum += offsetX;
@@ -119,9 +117,9 @@ namespace hw_63
                 foreach( DataRow Row in Tables.Rows )
                 {
 
-                    string path = (string)Row[2];
+                    string tableName = (string)Row[2];
                     DataTable Columns =
-                        connection.GetOleDbSchemaTable( OleDbSchemaGuid.Columns, new object[] { null, null, path, null} );
+                        connection.GetOleDbSchemaTable( OleDbSchemaGuid.Columns, new object[] { null, null, tableName, null} );
                     Columns.DefaultView.Sort = "ORDINAL_POSITION";
                     Columns.Columns.RemoveAt(0);
                     Columns.Columns.RemoveAt(0);
@@ -153,11 +151,11 @@ namespace hw_63
                     dataAdapter[i] = new OleDbDataAdapter(  );
                     // Brackets let table names with spaces or reserved words pass through the Jet
                     // SQL parser.
-                    dataAdapter[i].SelectCommand = new OleDbCommand( "Select * From [" + path + "]", connection );
-                    OleDbCommandBuilder aCommandBulder = new OleDbCommandBuilder( dataAdapter[i] );
+                    dataAdapter[i].SelectCommand = new OleDbCommand( "Select * From [" + tableName + "]", connection );
+                    OleDbCommandBuilder commandBuilder = new OleDbCommandBuilder( dataAdapter[i] );
                     // Fill creates a DataTable named after the Access table, which is the name
                     // later used for relations.
-                    dataAdapter[i].Fill( dataset,path );
+                    dataAdapter[i].Fill( dataset,tableName );
                     i++;
                 }
         }
@@ -169,9 +167,9 @@ namespace hw_63
             foreach( DataRow Row in Tables.Rows )
             {
 
-                string path = (string)Row[2];
+                string tableName = (string)Row[2];
                 DataTable RelationsTablesData =
-                    connection.GetOleDbSchemaTable( OleDbSchemaGuid.Foreign_Keys, new object[] { null, null, path, null} );
+                    connection.GetOleDbSchemaTable( OleDbSchemaGuid.Foreign_Keys, new object[] { null, null, tableName, null} );
                 // These removals leave six columns: PK_TABLE_NAME, PK_COLUMN_NAME, FK_TABLE_NAME,
                 // FK_COLUMN_NAME, FK_NAME, DEFERRABILITY. The last RemoveAt(5) drops
                 // DEFERRABILITY. The loop below relies on indices 0 to 4 keeping this meaning.
